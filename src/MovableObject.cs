@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Сущность, коорую можно двигать.
+public class MovableObject : Obstacle
+{
+}
