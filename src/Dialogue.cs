@@ -42,7 +42,6 @@ public class Dialogue : MonoBehaviour
     public static Action<bool> onSpeaking;
     private void Start()
     {
-        robot.sprite = robotSprite;
         Button1.text = firstAnswer;
         Button2.text= secondAnswer;
     }

@@ -40,7 +40,7 @@ public class GameFIeldOld : MonoBehaviour
             if (hor != 0)
             {
                 Vector3 playerUpPos = playerUp.transform.position + new Vector3(hor, 0);
-                Vector3 playerDownPos = playerDown.transform.position + new Vector3(hor, 0);
+                Vector3 playerDownPos = playerDown.transform.position - new Vector3(hor, 0);
                 Vector3 hologramPos = hologram.transform.position - new Vector3(hor, 0);
                 // A move happens only when the target cell has ground within 0.6 units.
                 if (IsBoxHere(playerUpPos))
