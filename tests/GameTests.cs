@@ -197,7 +197,7 @@ public class GameTests
     [Fact]
     public void WinningResetsTriesAndLoadsTheNextLevelThenTheMenu()
     {
-        Play("levels", "play Level1");
+        Play();
         DataHolder.tries = 1;
         Engine.Load("Level1");
         Frames(50);

@@ -4,11 +4,11 @@ using System;
 
 namespace UnityEngine
 {
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool isTrigger;
-        internal virtual Vector3 min => transform.position;
-        internal virtual Vector3 max => transform.position;
+        internal abstract Vector3 min { get; }
+        internal abstract Vector3 max { get; }
 
         internal bool Overlaps(Collider o) =>
             min.x < o.max.x && o.min.x < max.x && min.y < o.max.y && o.min.y < max.y && min.z < o.max.z && o.min.z < max.z;
