@@ -28,6 +28,11 @@ public class CameraChangeWorld : MonoBehaviour
         PaperSheet.onWriting += onWriting;
         Dialogue.onSpeaking += onSpeaking;
     }
+    void OnDestroy()
+    {
+        PaperSheet.onWriting -= onWriting;
+        Dialogue.onSpeaking -= onSpeaking;
+    }
     // Update is called once per frame
     void Update()
     {

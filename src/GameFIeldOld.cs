@@ -14,6 +14,7 @@ public class GameFIeldOld : MonoBehaviour
     [SerializeField] private Vector2Int startPlayerPos;
     [SerializeField] private LayerMask whatisGround;
     [SerializeField] private bool canMove;
+    private bool isNight;
     public static System.Action OnDay;
     public static System.Action OnNight;
 
@@ -23,12 +24,19 @@ public class GameFIeldOld : MonoBehaviour
         OnDay += OnChangeDay;
         OnNight += OnChangeNight;
     }
+    void OnDestroy()
+    {
+        OnDay -= OnChangeDay;
+        OnNight -= OnChangeNight;
+    }
    public void OnChangeDay()
     {
+        isNight = false;
         canMove = true;
     }
     void OnChangeNight()
     {
+        isNight = true;
         canMove = false;
     }
     void Update()
@@ -74,7 +82,7 @@ public class GameFIeldOld : MonoBehaviour
     IEnumerator MovePlayer(PlayerOld player, Vector3 _toPox)
     {
         // Input is blocked until this coroutine reaches the target; with several coroutines
-        // running, the first one to finish reopens it.
+        // running, the first one to finish reopens it, unless night has come meanwhile.
         canMove = false;
         // Keeps the current height so only x and z move, at 0.05 units per frame.
         Vector3 toPos = new Vector3(_toPox.x,player.transform.position.y,_toPox.z);
@@ -84,7 +92,7 @@ public class GameFIeldOld : MonoBehaviour
             player.transform.position = Vector3.MoveTowards(player.transform.position,toPos, 0.05f);
             yield return new WaitForEndOfFrame();
         }
-        canMove = true;
+        canMove = !isNight;
         yield return new WaitForEndOfFrame();
     }
 }

@@ -41,6 +41,12 @@ public class GameManage : MonoBehaviour
         // GameField reads this layer in its own Start, so this object must start first.
         PlateLayer = LayerMask.GetMask("Plate");
     }
+    void OnDestroy()
+    {
+        PaperSheet.onWriting -= onWriting;
+        Dialogue.onSpeaking -= onSpeaking;
+        CameraChangeWorld.onChangeCamera -= onCameraChange;
+    }
     void Update()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
@@ -116,6 +122,10 @@ public class GameManage : MonoBehaviour
                 // The hologram shows the lower player's cell on the upper grid at the same
                 // indices, so both grids must share the same layout.
                 Vector3 hologramPos = UpWorld.GetPlate(newPos.x, newPos.y).transform.position;
+                // The upper grid takes the hologram's new cell where that cell is free, so nothing
+                // standing there is lost from it.
+                if (UpWorld.CanMoveObstacle(direction, Hologram.WorldPos.x, Hologram.WorldPos.y))
+                    UpWorld.MoveObj(Hologram, newPos);
                 Hologram.WorldPos = newPos;
                 MoveObj(Hologram.gameObject.transform, hologramPos);
             }

@@ -38,9 +38,8 @@ public class Lamps : MonoBehaviour
     {
         if (DataHolder.tries == 3)
         {
-            // Each loss keeps this object across the coming scene reload and removes one lamp; at
-            // 0 tries the next loss is death.
-            DontDestroyOnLoad(this.gameObject);
+            // Each loss removes one lamp; the reloaded scene's Lamps shows the tries left. At 0
+            // tries the next loss is death.
             DataHolder.tries -= 1;
             lamp3.SetActive(false);
             dialogue.gameObject.SetActive(true);
@@ -50,7 +49,6 @@ public class Lamps : MonoBehaviour
         }
         else if (DataHolder.tries == 2)
         {
-            DontDestroyOnLoad(this.gameObject);
             DataHolder.tries -= 1;
             lamp2.SetActive(false);
             dialogue.gameObject.SetActive(true);
@@ -59,7 +57,6 @@ public class Lamps : MonoBehaviour
         } 
         else if(DataHolder.tries == 1) 
         {
-            DontDestroyOnLoad(this.gameObject);
             DataHolder.tries -= 1;
             lamp1.SetActive(false);
             dialogue.gameObject.SetActive(true);

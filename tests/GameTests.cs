@@ -92,6 +92,9 @@ public class GameTests
         Assert.Contains("UpPlayer (1, 0.5, 0) isRun False facing 90", shown);
         Assert.Contains("DownPlayer (2, -9.5, 3) isRun False facing 270", shown);
         Assert.Contains("Hologram (2, 0.5, 3) isRun False facing 270", shown);
+        // The hologram's cell moves with it on the upper grid, and crossing the lab block keeps it.
+        Assert.Contains("UpPlayer (3, 0.5, 3)", Type("right", "up", "up", "up", "right", "show"));
+        Assert.Contains("LabBlock (1, 0.5, 0)", Type("left", "left", "down", "down", "show"));
     }
 
     [Fact]
@@ -218,6 +221,7 @@ public class GameTests
         var shown = Level("right", "right", "up", "right", "show");
         Assert.Contains("Hologram (0, 0.5, 2)", shown);
         Assert.Contains("text \"That cost a lamp.\"", shown);
+        Assert.DoesNotContain("DontDestroyOnLoad", shown);
         Assert.DoesNotContain("Lamp3", shown);
         shown = Type("click", "click", "show");
         Assert.Contains("Lamp2", shown);
