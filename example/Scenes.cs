@@ -173,7 +173,7 @@ public static partial class Host
                     block.layer = LayerMask.NameToLayer("Ground");
                     Box(block, 0.9f, 0.9f, 0.9f);
                 }
-        Add<GameFIeldOld>(Obj("GameFIeldOld", 0, 0, 0), "playerUp", Obj("UpPlayer", 0, 1, 0).AddComponent<PlayerOld>(),
+        Add<GameFieldOld>(Obj("GameFieldOld", 0, 0, 0), "playerUp", Obj("UpPlayer", 0, 1, 0).AddComponent<PlayerOld>(),
             "playerDown", Obj("DownPlayer", 2, Down + 1, 2).AddComponent<PlayerOld>(), "hologram", Obj("Hologram", 2, 1, 2).AddComponent<PlayerOld>(),
             "whatisGround", (LayerMask)LayerMask.GetMask("Ground"), "canMove", true);
     }

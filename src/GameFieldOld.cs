@@ -6,7 +6,7 @@ using UnityEngine;
 /// Older movement scheme: the upper player moves with the input, while the lower player and
 /// hologram move mirrored.
 /// </summary>
-public class GameFIeldOld : MonoBehaviour
+public class GameFieldOld : MonoBehaviour
 {
     [SerializeField] private PlayerOld playerUp;
     [SerializeField] private PlayerOld playerDown;
