@@ -91,7 +91,7 @@ public class GameField : MonoBehaviour
                     {
                         if (item.gameObject.TryGetComponent<Plate>(out Plate plate))
                         {
-                            plateArea[i, j] = plate; ;
+                            plateArea[i, j] = plate;
                         }
                     }
 
@@ -172,7 +172,7 @@ public class GameField : MonoBehaviour
         }
         else if(ObstacleMap[newX, newY] is MovableLabObstacle&&!(ObstacleMap[newX, newY] is Player))
         {
-            MovableLabObstacle obj = ObstacleMap[x+moveDirection.x, y+moveDirection.y] as MovableLabObstacle;
+            MovableLabObstacle obj = ObstacleMap[newX, newY] as MovableLabObstacle;
             print(obj == null);
             GameManage.instance.MoveObstacle(obj, moveDirection, worldType);
            
@@ -180,7 +180,6 @@ public class GameField : MonoBehaviour
         }
         else if(ObstacleMap[newX, newY] is Player)
         {
-            Player player=ObstacleMap[newX, newY] as Player;
             return false;
         }
        

@@ -143,13 +143,12 @@ public class GameManage : MonoBehaviour
     }
     public void MoveHologram(Vector2Int direction)
     {
-        GameField gameFIeldCurrent = UpWorld;
-        if (gameFIeldCurrent.CanMoveObstacle(direction, Hologram.WorldPos.x, Hologram.WorldPos.y))
+        if (UpWorld.CanMoveObstacle(direction, Hologram.WorldPos.x, Hologram.WorldPos.y))
         {
             Vector2Int newPos = Hologram.WorldPos + direction;
-            Vector3 newPosition = gameFIeldCurrent.GetPlate(newPos.x, newPos.y).transform.position;
+            Vector3 newPosition = UpWorld.GetPlate(newPos.x, newPos.y).transform.position;
             Hologram.WorldPos = newPos;
-            gameFIeldCurrent.MoveObj(Hologram, newPos);
+            UpWorld.MoveObj(Hologram, newPos);
             MoveObj(Hologram.transform, newPosition);
         }
       

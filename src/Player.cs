@@ -25,7 +25,6 @@ public class Player : MovableObject
     private void RotateToPos(Vector2Int prevPos)
     {
 		var newPos = worldPos;
-		var dist = newPos - prevPos;
 		var forward = new Vector3(newPos.x, 0, newPos.y);
 		var prevForward = new Vector3(prevPos.x, 0, prevPos.y);
 		// Faces the step direction, with grid y mapped to world z; (2,3) to (2,4) faces +z.

@@ -19,7 +19,6 @@ public class PlayerHologram : Obstacle
     private void RotateToPos(Vector2Int prevPos)
     {
 		var newPos = worldPos;
-		var dist = newPos - prevPos;
 		var forward = new Vector3(newPos.x, 0, newPos.y);
 		var prevForward = new Vector3(prevPos.x, 0, prevPos.y);
 		// Same turning as Player: faces the step, grid y as world z, over 0.3 seconds.
