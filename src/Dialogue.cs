@@ -83,7 +83,7 @@ public class Dialogue : MonoBehaviour
         // A finished line is detected by comparing the shown text with the source line.
         if (text.text == lines[index])
         {
-            IsNextLine(lines);
+            NextLine(lines);
         }
         else
         {
@@ -155,7 +155,7 @@ public class Dialogue : MonoBehaviour
             yield return new WaitForSeconds(TextSpeed);
         }
     }
-    private void IsNextLine(string[] lines)
+    private void NextLine(string[] lines)
     {
         if(index < lines.Length - 1)
         {

@@ -79,13 +79,13 @@ public class GameFieldOld : MonoBehaviour
     {
         return Physics.OverlapSphere(_position, 0.6f, whatisGround).Length != 0;
     }
-    IEnumerator MovePlayer(PlayerOld player, Vector3 _toPox)
+    IEnumerator MovePlayer(PlayerOld player, Vector3 _toPos)
     {
         // Input is blocked until this coroutine reaches the target; with several coroutines
         // running, the first one to finish reopens it, unless night has come meanwhile.
         canMove = false;
         // Keeps the current height so only x and z move, at 0.05 units per frame.
-        Vector3 toPos = new Vector3(_toPox.x,player.transform.position.y,_toPox.z);
+        Vector3 toPos = new Vector3(_toPos.x,player.transform.position.y,_toPos.z);
         
         while (player.transform.position != toPos)
         {

@@ -37,9 +37,9 @@ public class Stone : MonoBehaviour
         return Physics.OverlapSphere(_position, 0.6f, whatisGround).Length != 0;
     }
 
-    IEnumerator MoveStone(GameObject stone, Vector3 _toPox) 
+    IEnumerator MoveStone(GameObject stone, Vector3 _toPos) 
     {
-        Vector3 toPos = new Vector3(_toPox.x, stone.transform.position.y, _toPox.z);
+        Vector3 toPos = new Vector3(_toPos.x, stone.transform.position.y, _toPos.z);
         while (stone.transform.position != toPos)
         {
             // Height is kept; 0.05 per frame means one cell takes 20 frames, ending exactly on
