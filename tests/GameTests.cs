@@ -9,8 +9,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/JOBS.md, each from the start through the host's typed commands, then
-/// the grid's rules.
+/// One test for each thing the game does, each from the start through the host's typed commands,
+/// then the grid's rules.
 /// </summary>
 public class GameTests
 {
